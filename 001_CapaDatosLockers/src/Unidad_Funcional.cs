@@ -1,0 +1,15 @@
+using System.Data.SqlClient;
+
+namespace CapaDatos_Lockers
+{
+    /// <summary>
+    /// Placeholder data class with no members beyond an empty constructor.
+    /// </summary>
+    public class Unidad_Funcional
+    {
+        public Unidad_Funcional()
+        {
+
+        }
+    }
+}
