@@ -233,7 +233,7 @@ namespace WelneVel
                                 CapaEntidad_Ubicaciones objEnt_U = new CapaEntidad_Ubicaciones();
                                 // One database lookup per record maps the server's client location
                                 // id to the local Id_Ubicacion.
-                                objEnt_U = objDatosU.TraerUbicacionesXId_Cliente(oLocker.Id_Cliente_Ubicacion);
+                                objEnt_U = objDatosU.TraerUbicacionesXId_Cliente(Convert.ToInt32(oLocker.Id_Cliente_Ubicacion));
                                 objLocker.Id_Ubicacion = objEnt_U.Id_Ubicacion;
 
                                 // Busco el Id_Locker de este Id_Producto
