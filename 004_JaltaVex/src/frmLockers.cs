@@ -20,7 +20,7 @@ namespace JaltaVex
         #region Variables
 
         static SerialPort PuertoSerial = new SerialPort();
-        static string direccionIP = "192.168.1.255";
+        static string direccionIP = ConfigurationManager.AppSettings["DireccionIP"];
         static int puerto = 10500; //server port
         static IPAddress direcIP_A_Enviar = IPAddress.Parse(direccionIP);
 
