@@ -1,8 +1,8 @@
 // Stand-in for System.Data.SqlClient (SQL Server can't run here). It is compiled into the data
 // projects when not building on Windows, holds only the members their code calls, and hands every
 // statement to MariaDB through MySqlConnector, rewriting the T-SQL forms that code uses:
-// ISNULL, CONVERT(VARCHAR(n), x, 120), CONVERT(VARCHAR(n), x) and SELECT TOP n.
-// MariaDB errors come back as SqlException.
+// ISNULL, CONVERT(VARCHAR(n), x, 120), CONVERT(VARCHAR(n), x) and SELECT TOP n. As in T-SQL,
+// ISNULL(date, 'yyyymmdd') stays a date. MariaDB errors come back as SqlException.
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -100,6 +100,7 @@ namespace System.Data.SqlClient
     {
         private static readonly Regex Top = new Regex(@"^\s*SELECT\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
         private static readonly Regex IsNull = new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex IsNullDate = new Regex(@"\bISNULL\s*\(([^()',]+),\s*'(\d{8})'\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex Convert = new Regex(@"\bCONVERT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex Varchar = new Regex(@"^\s*VARCHAR\s*\(\s*(\d+)\s*\)\s*$", RegexOptions.IgnoreCase);
 
@@ -122,6 +123,7 @@ namespace System.Data.SqlClient
             {
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
             }
+            sql = IsNullDate.Replace(sql, "IFNULL($1, CAST('$2' AS DATETIME))");
             return RewriteConvert(IsNull.Replace(sql, "IFNULL("));
         }
 
