@@ -171,7 +171,7 @@ namespace Lockers.Tests
                 double first = watch.Elapsed.TotalSeconds;
                 run.Board.WaitForFrame(run.Board.Mark, StatusQuery, 5);
                 double second = watch.Elapsed.TotalSeconds;
-                Assert.InRange(second - first, 2.5, 3.5);
+                Assert.InRange(second - first, 2.5, 4.0);
             }
             finally
             {

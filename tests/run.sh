@@ -8,5 +8,6 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 "$root/db/start.sh"
 "$root/stubs/board/start.sh" --shim-only
 cd "$root"
+dotnet build Lockers.sln
 LANG=es_AR.UTF-8 LD_PRELOAD="$root/stubs/board/pty_shim.so" \
-    xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Lockers.sln "$@"
+    xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Lockers.sln --no-build "$@"
