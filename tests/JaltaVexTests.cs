@@ -149,6 +149,15 @@ namespace Lockers.Tests
             Kiosk.Send("ESTADO");
             run.Board.WaitForFrame(mark, StatusQuery);
             Assert.DoesNotContain(run.Board.Since(mark), l => l.StartsWith("received 10 02 57 4F"));
+
+            // Only the kiosk's address is obeyed, and a datagram too short for a command leaves
+            // the listener on.
+            mark = run.Board.Mark;
+            Kiosk.Send("BOX004", "127.0.0.2");
+            Kiosk.Send("AB");
+            Kiosk.Send("BOX006");
+            run.Board.WaitForFrame(mark, "10 02 57 4F 02 00 01 06 1D 10 03");
+            Assert.DoesNotContain(run.Board.Since(mark), l => l == "open module 1 box 4");
         }
 
         [Fact]
@@ -177,6 +186,26 @@ namespace Lockers.Tests
             {
                 FormRun.Timer.Stop();
             }
+        }
+
+        [Fact]
+        public void Timer_ShowsOneErrorAtATime_WhileThePortIsMissing()
+        {
+            FieldInfo field = typeof(frmLockers).GetField("PuertoSerial", BindingFlags.NonPublic | BindingFlags.Static);
+            SerialPort port = FormRun.Port;
+            field.SetValue(null, new SerialPort("/tmp/lockers-tests/no-such-port"));
+            FormRun.Timer.Start();
+            Thread.Sleep(7500);
+            Form[] errors = run.OnForm(() => Application.OpenForms.Cast<Form>().Where(f => f != run.Form).ToArray());
+            field.SetValue(null, port);
+            foreach (Form error in errors)
+            {
+                error.Invoke((Action)error.Close);
+            }
+            // Closing the error lets the timer go on.
+            Assert.True(SpinWait.SpinUntil(() => FormRun.Timer.Enabled, 5000));
+            FormRun.Timer.Stop();
+            Assert.Single(errors);
         }
 
         [Fact]

@@ -179,9 +179,9 @@ namespace Lockers.Tests
     /// <summary>The kiosk side of JaltaVex's UDP: datagrams to 10600, door-state JSON on 10500.</summary>
     static class Kiosk
     {
-        public static void Send(string message)
+        public static void Send(string message, string from = "127.0.0.1")
         {
-            using (UdpClient client = new UdpClient())
+            using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Parse(from), 0)))
             {
                 byte[] data = Encoding.ASCII.GetBytes(message);
                 client.Send(data, data.Length, new IPEndPoint(IPAddress.Loopback, 10600));

@@ -56,7 +56,7 @@ namespace JaltaVex
             this.tlpBoxes.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tlpBoxes.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tlpBoxes.Controls.Add(this.btnBox23, 0, 11);
-            this.tlpBoxes.Controls.Add(this.btnBox24, 0, 11);
+            this.tlpBoxes.Controls.Add(this.btnBox24, 1, 11);
             this.tlpBoxes.Controls.Add(this.btnBox20, 1, 9);
             this.tlpBoxes.Controls.Add(this.btnBox19, 0, 9);
             this.tlpBoxes.Controls.Add(this.btnBox18, 1, 8);

@@ -27,6 +27,7 @@ namespace JaltaVex
         static int puertoEscuchaUDP = 10600; //server port
         static IPAddress direcIP_A_Escuchar = IPAddress.Parse(direccionIP);
         static IPEndPoint endPoint_A_Escuchar = new IPEndPoint(IPAddress.Any, puertoEscuchaUDP);
+        static IPAddress direcIP_Kiosco = IPAddress.Parse(ConfigurationManager.AppSettings["DireccionIPKiosco"]); //equipo del kiosco, el único que envía comandos
 
         static System.Timers.Timer timer_Serial_Recepcion;
 
@@ -68,6 +69,7 @@ namespace JaltaVex
             if (aplicacionYaAbierta() == true)
             {
                 Application.Exit();
+                return;
             }
 
             cargarConfiguraciones();
@@ -143,7 +145,8 @@ namespace JaltaVex
 
             try
             {
-                msjRecibido = Encoding.ASCII.GetString(receivedBytes);
+                //Solo se atienden los comandos del kiosco; lo que llega de otro equipo se ignora.
+                msjRecibido = remoteEp.Address.Equals(direcIP_Kiosco) ? Encoding.ASCII.GetString(receivedBytes) : String.Empty;
                 msjRecibido = msjRecibido.Replace("\r\n", String.Empty);
                 msjRecibido = msjRecibido.ToUpper();
 
@@ -152,7 +155,7 @@ namespace JaltaVex
                     Application.Exit();
                 }
 
-                if (msjRecibido.Substring(0, 3) == "BOX")
+                if (msjRecibido.StartsWith("BOX"))
                 {
                     int nroLocker;
                     nroLocker = Convert.ToInt32(msjRecibido.Substring(3, 3));
@@ -165,12 +168,14 @@ namespace JaltaVex
 
                 }
 
-                recibidoUdpCoreas.BeginReceive(new AsyncCallback(datosRecibidosUDP), ar.AsyncState);
-
             }
             catch (Exception ex)
             {
                 MessageBox.Show("ERROR. Procedimiento: frmLockers. Metodo: datosRecibidosUDP. Detalle: " + ex.Message);
+            }
+            finally
+            {
+                recibidoUdpCoreas.BeginReceive(new AsyncCallback(datosRecibidosUDP), ar.AsyncState);
             }
         }
 
@@ -1241,7 +1246,10 @@ namespace JaltaVex
             }
             catch (Exception ex)
             {
+                //El timer espera mientras se muestra el error, así no se apilan los mensajes; sigue al cerrarlo.
+                timer_Serial_Recepcion.Stop();
                 MessageBox.Show("ERROR. Procedimiento: frmLockers. Metodo: delegado_Timer_Serial_Recepcion. Detalle: " + ex.Message);
+                timer_Serial_Recepcion.Start();
             }
         }
         #endregion
