@@ -24,7 +24,7 @@ namespace EjemploLockers
                         Console.WriteLine("  Modulo " + modulo.Id_Modulo + ": " + modulo.Descripcion + ", estado " + BitConverter.ToString(modulo.Cmd_Estado_Arr));
                         foreach (Lockers_Modulos_Boxes box in modulo.Boxes)
                         {
-                            Console.WriteLine("    Box " + box.Id_Box + " (bornera " + box.Bornera_Nro + ", " + box.Estado + "): apertura " + BitConverter.ToString(box.Cmd_Apertura_Arr));
+                            Console.WriteLine("    Box " + box.Id_Box + ": " + box.Descripcion + " (bornera " + box.Bornera_Nro + ", " + box.Estado + "): apertura " + BitConverter.ToString(box.Cmd_Apertura_Arr));
                         }
                         if (args.Length > 0)
                         {

@@ -24,7 +24,7 @@ namespace Lockers.Tests
             long module1 = Db.Exec("INSERT INTO Lockers_Modulos (Activo, Descripcion, Cmd_Estado, Id_Locker) VALUES (1, 'Modulo 1', @p0, @p1)", moduleCommand, locker);
             long module2 = Db.Exec("INSERT INTO Lockers_Modulos (Activo, Descripcion, Cmd_Estado, Id_Locker) VALUES (0, 'Modulo 2', '16,2,81,83,2,0,2,24,26,16,3', @p0)", locker);
             Db.Exec("INSERT INTO Lockers_Modulos (Activo, Descripcion, Cmd_Estado, Id_Locker) VALUES (1, 'Otro', '1', @p0)", other);
-            Db.Exec("INSERT INTO Lockers_Modulos_Boxes (Bornera_Nro, Activo, Estado, Alto, Largo, Ancho, Cmd_Apertura, Id_Modulo) VALUES (1, 1, 'X', 40.5, 35, 30.25, @p0, @p1)", boxCommand, module1);
+            Db.Exec("INSERT INTO Lockers_Modulos_Boxes (Bornera_Nro, Activo, Descripcion, Estado, Alto, Largo, Ancho, Cmd_Apertura, Id_Modulo) VALUES (1, 1, 'Box 1', 'X', 40.5, 35, 30.25, @p0, @p1)", boxCommand, module1);
             Db.Exec("INSERT INTO Lockers_Modulos_Boxes (Bornera_Nro, Activo, Estado, Cmd_Apertura, Id_Modulo) VALUES (2, 0, 'X', '16,2,87,79,2,0,1,2,25,16,3', @p0)", module1);
             Db.Exec("INSERT INTO Lockers_Modulos_Boxes (Bornera_Nro, Activo, Cmd_Apertura, Id_Modulo) VALUES (1, 1, '16,2,87,79,2,0,2,1,25,16,3', @p0)", module2);
             return locker;
@@ -54,6 +54,7 @@ namespace Lockers.Tests
             Entidad.Lockers_Modulos module = locker.Modulos[0];
             Assert.Equal(Bytes(StatusModule1), module.Cmd_Estado_Arr);
             Assert.Equal(new[] { "C", "I" }, module.Boxes.Select(b => b.Estado));
+            Assert.Equal("Box 1", module.Boxes[0].Descripcion);
             Assert.Equal(40.5m, module.Boxes[0].Alto);
             Assert.Equal(Bytes(OpenBox1), module.Boxes[0].Cmd_Apertura_Arr);
             Assert.Equal(new[] { "C" }, locker.Modulos[1].Boxes.Select(b => b.Estado));

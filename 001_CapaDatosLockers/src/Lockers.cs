@@ -252,6 +252,7 @@ namespace CapaDatos_Lockers
                     {
                         lLockers_Modulos_Boxes.Activo = false;
                     }
+                    lLockers_Modulos_Boxes.Descripcion = row[3].ToString();
                     // The stored Estado is read but always replaced below: active boxes start as
                     // "C", inactive as "I".
                     lLockers_Modulos_Boxes.Estado = row[4].ToString();
