@@ -192,7 +192,7 @@ namespace Lockers.Tests
     /// <summary>Starts a program from its build output and waits for it to end.</summary>
     static class Programs
     {
-        public static Process Start(string folder, string exe, string arguments = "", string runtimeName = null)
+        public static Process Start(string folder, string exe, string arguments = "", string runtimeName = null, string lang = null)
         {
             string runtime = "mono";
             if (runtimeName != null)
@@ -208,6 +208,10 @@ namespace Lockers.Tests
             }
             ProcessStartInfo start = new ProcessStartInfo(runtime, exe + " " + arguments);
             start.WorkingDirectory = folder;
+            if (lang != null)
+            {
+                start.EnvironmentVariables["LANG"] = lang;
+            }
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             start.RedirectStandardError = true;

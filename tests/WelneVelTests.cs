@@ -60,10 +60,10 @@ namespace Lockers.Tests
             document.Save(config);
         }
 
-        /// <summary>Runs the program once; it must end by itself.</summary>
-        public void Run()
+        /// <summary>Runs the program once (under LANG=lang when given); it must end by itself.</summary>
+        public void Run(string lang = null)
         {
-            Process welneVel = Programs.Start(Folder, "WelneVel.exe");
+            Process welneVel = Programs.Start(Folder, "WelneVel.exe", lang: lang);
             Assert.True(Programs.Ended(welneVel, 60), "WelneVel did not end by itself");
             Assert.Equal(0, welneVel.ExitCode);
         }
@@ -138,11 +138,14 @@ namespace Lockers.Tests
             using (WelneVelRun run = new WelneVelRun())
             {
                 Db.Exec("INSERT INTO " + table + " (" + key + ", " + text + ") VALUES (@p0, 'viejo')", knownKey);
-                run.Data = new JObject { [apiTable] = new JArray(Record(apiTable, newKey, "nuevo"), Record(apiTable, knownKey, "cambiado")) };
+                // A text may hold ']', and a field the API sends as null is stored as empty text.
+                JObject known = Record(apiTable, knownKey, "cambiado");
+                known[apiTable == "lockers_modulos_boxs" ? "Descrip_Corta" : "Observacion"] = null;
+                run.Data = new JObject { [apiTable] = new JArray(Record(apiTable, newKey, "nuevo [1]"), known) };
                 string rows = "SELECT CONCAT(" + key + ", '=', " + text + ") FROM " + table + " ORDER BY " + key;
 
                 run.Run();
-                string[] synced = { newKey + "=nuevo", knownKey + "=cambiado" };
+                string[] synced = { newKey + "=nuevo [1]", knownKey + "=cambiado" };
                 Assert.Equal(synced, Db.Rows(rows).Select(r => r[0].ToString()));
                 Assert.Equal(new[] { table + " S" }, Log().Select(l => l[0] + " " + l[1]));
 
@@ -165,8 +168,20 @@ namespace Lockers.Tests
                 // Each step finds what the one before it stored: the site, the unit, the locker, the module.
                 Assert.Equal(Db.Scalar("SELECT Id_Ubicacion FROM Ubicaciones WHERE Id_Cliente = 100"), Db.Scalar("SELECT Id_Ubicacion FROM Unidad_Funcional WHERE Id_Cliente = 200"));
                 Assert.Equal(Db.Scalar("SELECT Id_Unidad_Funcional FROM Unidad_Funcional"), Db.Scalar("SELECT Id_Unidad_Funcional FROM Personas WHERE Id_Cliente = 300"));
+                Assert.Equal(Db.Scalar("SELECT Id_Ubicacion FROM Ubicaciones WHERE Id_Cliente = 100"), Db.Scalar("SELECT Id_Ubicacion FROM Lockers WHERE Id_Producto = 'LCK-0001'"));
                 Assert.Equal(Db.Scalar("SELECT Id_Locker FROM Lockers WHERE Id_Producto = 'LCK-0001'"), Db.Scalar("SELECT Id_Locker FROM Lockers_Modulos WHERE Id_Producto = 'MOD-0001'"));
                 Assert.Equal(new object[] { 40.5m, 40.5m }, Db.Rows("SELECT Alto FROM Lockers_Modulos_Boxes WHERE Id_Modulo = @p0", Db.Scalar("SELECT Id_Modulo FROM Lockers_Modulos")).Select(r => r[0]));
+            }
+        }
+
+        [Fact]
+        public void BoxSizes_SentWithADecimalPoint_AreReadTheSameWhereTheCommaGroupsThousands()
+        {
+            using (WelneVelRun run = new WelneVelRun())
+            {
+                run.Data = new JObject { ["lockers_modulos_boxs"] = new JArray(Record("lockers_modulos_boxs", "BOX-1", "nuevo")) };
+                run.Run("en_US.UTF-8");
+                Assert.Equal(new object[] { 40.5m, 35m, 30.25m }, Db.Rows("SELECT Alto, Largo, Ancho FROM Lockers_Modulos_Boxes").Single());
             }
         }
 

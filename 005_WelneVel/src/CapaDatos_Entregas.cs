@@ -320,6 +320,10 @@ namespace WelneVel
             {
                 throw new System.Exception("Clase: CapaDatos_Entregas. Metodo: InformarEntregaPendienteEmail. Excepción General. Detalle: " + exSys.Message);
             }
+            finally
+            {
+                client.Dispose();
+            }
         }
 
         /// <summary>
@@ -424,6 +428,10 @@ namespace WelneVel
             catch (System.Exception exSys)
             {
                 throw new System.Exception("Clase: CapaDatos_Entregas. Metodo: InformarEntregaRetirada. Excepción General. Detalle: " + exSys.Message);
+            }
+            finally
+            {
+                client.Dispose();
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -6,6 +7,7 @@ using System.Collections.Specialized;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace WelneVel
 {
@@ -44,7 +46,7 @@ namespace WelneVel
             xComando += " ISNULL(IP_Publico, '') AS IP_Publico,";
             xComando += " ISNULL(Host_Publico, '') AS Host_Publico,";
             xComando += " ISNULL(Observacion, '') AS Observacion,";
-            xComando += " 1 AS Id_Ubicacion,";
+            xComando += " ISNULL(Id_Ubicacion, 0) AS Id_Ubicacion,";
             xComando += " ISNULL(Id_Producto, '') AS Id_Producto";
             xComando += " FROM Lockers";
             xComando += " WHERE";
@@ -174,14 +176,10 @@ namespace WelneVel
                             xDatos = Encoding.UTF8.GetString(xBytes); // Guardo todos los VALORES que trajo el WS
                             xDatos = xDatos.Trim(); // Quito Espacios
                             // The locker array must begin right after the first 8 characters of
-                            // the trimmed body and ends at the first ']', so no value may contain
-                            // ']'.
+                            // the trimmed body. It is read as JSON up to its own closing ']', so a
+                            // value may contain ']'.
                             xDatos = xDatos.Remove(0, 8); // Quito el inicio de la respuesta
-                            xDatos = xDatos.Split(']')[0];
-
-                            // Split drops the ']' itself, so it is appended again to close the
-                            // array.
-                            xDatos += "]"; // Para que la Lista tenga un CORCHETE de CIERRE
+                            xDatos = JToken.ReadFrom(new JsonTextReader(new StringReader(xDatos)) { DateParseHandling = DateParseHandling.None }).ToString(); // Solo la Lista, con su CORCHETE de CIERRE
 
                             // Datos a tomar de la API
                             var _Locker = new[] {new {Id_Locker = 0, Descripcion="", Nro_Serie="", Fecha_Alta="", Fecha_Baja="",
@@ -259,6 +257,10 @@ namespace WelneVel
             {
                 throw new Exception("Clase: CapaDatos_Lockers. Metodo: TraerLockers_Actualizados_API. Excepción General. Detalle: " + ex.Message);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
 
             // Devuelvo la lista
             return xLista_Ite_C;
@@ -301,25 +303,25 @@ namespace WelneVel
             
             // Referenciar los campos para que oCommand traiga valores desde afuera
             comando.Parameters.AddWithValue("@Activo", Convert.ToInt32(pObjEntidad_Locker.Activo));
-            // Dates go as DateTime and keep their time part. String fields are passed as they are;
-            // unlike the insert, nulls are not replaced by "".
+            // Dates go as DateTime and keep their time part. As in the insert, null strings become
+            // "", since a parameter with a null value is not sent and the command would fail.
             comando.Parameters.AddWithValue("@Fecha_Alta", pObjEntidad_Locker.Fecha_Alta);
             comando.Parameters.AddWithValue("@Fecha_Baja", pObjEntidad_Locker.Fecha_Baja);
-            comando.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker.Descripcion);
-            comando.Parameters.AddWithValue("@Nro_Serie", pObjEntidad_Locker.Nro_Serie);
+            comando.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker.Descripcion ?? "");
+            comando.Parameters.AddWithValue("@Nro_Serie", pObjEntidad_Locker.Nro_Serie ?? "");
             comando.Parameters.AddWithValue("@PSerial_Nro", pObjEntidad_Locker.PSerial_Nro);
             comando.Parameters.AddWithValue("@PSerial_Veloc", pObjEntidad_Locker.PSerial_Veloc);
-            comando.Parameters.AddWithValue("@PSerial_Paridad", pObjEntidad_Locker.PSerial_Paridad);
+            comando.Parameters.AddWithValue("@PSerial_Paridad", pObjEntidad_Locker.PSerial_Paridad ?? "");
             comando.Parameters.AddWithValue("@PSerial_BitsDatos", pObjEntidad_Locker.PSerial_BitsDatos);
-            comando.Parameters.AddWithValue("@PSerial_ControlFlujo", pObjEntidad_Locker.PSerial_ControlFlujo);
+            comando.Parameters.AddWithValue("@PSerial_ControlFlujo", pObjEntidad_Locker.PSerial_ControlFlujo ?? "");
             comando.Parameters.AddWithValue("@PSerial_BitsParada", pObjEntidad_Locker.PSerial_BitsParada);
-            comando.Parameters.AddWithValue("@IP_Local", pObjEntidad_Locker.IP_Local);
-            comando.Parameters.AddWithValue("@PC_Nombre", pObjEntidad_Locker.PC_Nombre);
-            comando.Parameters.AddWithValue("@IP_Publico", pObjEntidad_Locker.IP_Publico);
-            comando.Parameters.AddWithValue("@Host_Publico", pObjEntidad_Locker.Host_Publico);
-            comando.Parameters.AddWithValue("@Observacion", pObjEntidad_Locker.Observacion);
+            comando.Parameters.AddWithValue("@IP_Local", pObjEntidad_Locker.IP_Local ?? "");
+            comando.Parameters.AddWithValue("@PC_Nombre", pObjEntidad_Locker.PC_Nombre ?? "");
+            comando.Parameters.AddWithValue("@IP_Publico", pObjEntidad_Locker.IP_Publico ?? "");
+            comando.Parameters.AddWithValue("@Host_Publico", pObjEntidad_Locker.Host_Publico ?? "");
+            comando.Parameters.AddWithValue("@Observacion", pObjEntidad_Locker.Observacion ?? "");
             comando.Parameters.AddWithValue("@Id_Ubicacion", pObjEntidad_Locker.Id_Ubicacion);
-            comando.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker.Id_Producto);
+            comando.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker.Id_Producto ?? "");
             comando.Parameters.AddWithValue("@Id_Locker", pObjEntidad_Locker.Id_Locker);
 
             // Abrir la conexión
@@ -350,7 +352,7 @@ namespace WelneVel
             // Creo la sentencia de inserción
             string xComando = "INSERT INTO Lockers";
             // Id_Locker is not in the column list, so its value is left to the database.
-            xComando += " (Activo, Fecha_Alta, Fecha_Baja, Descripcion, Nro_Serie, PSerial_Nro, PSerial_Veloc, PSerial_Paridad, PSerial_BitsDatos, PSerial_ControlFlujo, PSerial_BitsParada, IP_Local, PC_Nombre, IP_Publico, Host_Publico, Observacion, Id_Producto)";
+            xComando += " (Activo, Fecha_Alta, Fecha_Baja, Descripcion, Nro_Serie, PSerial_Nro, PSerial_Veloc, PSerial_Paridad, PSerial_BitsDatos, PSerial_ControlFlujo, PSerial_BitsParada, IP_Local, PC_Nombre, IP_Publico, Host_Publico, Observacion, Id_Ubicacion, Id_Producto)";
             xComando += " VALUES";
             xComando += " ( ";
 
@@ -370,6 +372,7 @@ namespace WelneVel
             xComando += "@IP_Publico, ";
             xComando += "@Host_Publico, ";
             xComando += "@Observacion, ";
+            xComando += "@Id_Ubicacion, ";
             xComando += "@Id_Producto ";
 
             xComando += ")";
@@ -401,6 +404,7 @@ namespace WelneVel
             comando.Parameters.AddWithValue("@IP_Publico", pObjEntidad_Locker.IP_Publico ?? "");
             comando.Parameters.AddWithValue("@Host_Publico", pObjEntidad_Locker.Host_Publico ?? "");
             comando.Parameters.AddWithValue("@Observacion", pObjEntidad_Locker.Observacion ?? "");
+            comando.Parameters.AddWithValue("@Id_Ubicacion", pObjEntidad_Locker.Id_Ubicacion.ToString());
             comando.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker.Id_Producto ?? "");
 
             // Abrir la conexión

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -6,6 +7,7 @@ using System.Collections.Specialized;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace WelneVel
 {
@@ -146,11 +148,10 @@ namespace WelneVel
                             xDatos = Encoding.UTF8.GetString(xBytes); // Guardo todos los VALORES que trajo el WS
                             xDatos = xDatos.Trim(); // Quito Espacios
                             // The module array must begin after the first 8 characters of the
-                            // trimmed body and ends at the first ']', so no value may contain ']'.
+                            // trimmed body. It is read as JSON up to its own closing ']', so a
+                            // value may contain ']'.
                             xDatos = xDatos.Remove(0, 8); // Quito el inicio de la respuesta
-                            xDatos = xDatos.Split(']')[0];
-
-                            xDatos += "]"; // Para que la Lista tenga un CORCHETE de CIERRE
+                            xDatos = JToken.ReadFrom(new JsonTextReader(new StringReader(xDatos)) { DateParseHandling = DateParseHandling.None }).ToString(); // Solo la Lista, con su CORCHETE de CIERRE
 
                             // Datos a tomar de la API
                             var myLocker_Modulo = new[] {new {Id_Modulo = 0, Nro_Modulo=0,
@@ -215,6 +216,10 @@ namespace WelneVel
             {
                 throw new Exception("Clase: CapaDatos_Lockers_Modulos. Metodo: TraerLockers_Modulos_Actualizados_API. Excepción General. Detalle: " + ex.Message);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
 
             // Devuelvo la lista
             return xLista_Ite_C;
@@ -246,15 +251,15 @@ namespace WelneVel
 
             // Referenciar los campos para que oCommand traiga valores desde afuera
             comando.Parameters.AddWithValue("@Nro_Modulo", pObjEntidad_Locker_Modulo.Nro_Modulo);
-            // String fields are passed as they are; unlike the insert, nulls are not replaced by
-            // "".
+            // As in the insert, null strings become "", since a parameter with a null value is not
+            // sent and the command would fail.
             comando.Parameters.AddWithValue("@Activo", Convert.ToInt32(pObjEntidad_Locker_Modulo.Activo));
-            comando.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker_Modulo.Descripcion);
-            comando.Parameters.AddWithValue("@Observacion", pObjEntidad_Locker_Modulo.Observacion);
-            comando.Parameters.AddWithValue("@Descrip_Corta", pObjEntidad_Locker_Modulo.Descrip_Corta);
-            comando.Parameters.AddWithValue("@Cmd_Estado", pObjEntidad_Locker_Modulo.Cmd_Estado);
+            comando.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker_Modulo.Descripcion ?? "");
+            comando.Parameters.AddWithValue("@Observacion", pObjEntidad_Locker_Modulo.Observacion ?? "");
+            comando.Parameters.AddWithValue("@Descrip_Corta", pObjEntidad_Locker_Modulo.Descrip_Corta ?? "");
+            comando.Parameters.AddWithValue("@Cmd_Estado", pObjEntidad_Locker_Modulo.Cmd_Estado ?? "");
             comando.Parameters.AddWithValue("@Id_Locker", pObjEntidad_Locker_Modulo.Id_Locker);
-            comando.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker_Modulo.Id_Producto);
+            comando.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker_Modulo.Id_Producto ?? "");
             comando.Parameters.AddWithValue("@Id_Modulo", pObjEntidad_Locker_Modulo.Id_Modulo);
 
             // Abrir la conexión

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
@@ -6,6 +7,7 @@ using System.Data.SqlClient;
 using System.Net;
 
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace WelneVel
 {
@@ -68,9 +70,9 @@ namespace WelneVel
 
                     LockModBoxEntidad.Descripcion = fila[3].ToString();
                     LockModBoxEntidad.Estado = fila[4].ToString();
-                    LockModBoxEntidad.Alto = System.Convert.ToInt32(fila[5]);
-                    LockModBoxEntidad.Largo = System.Convert.ToInt32(fila[6]);
-                    LockModBoxEntidad.Ancho = System.Convert.ToInt32(fila[7]);
+                    LockModBoxEntidad.Alto = System.Convert.ToDecimal(fila[5]);
+                    LockModBoxEntidad.Largo = System.Convert.ToDecimal(fila[6]);
+                    LockModBoxEntidad.Ancho = System.Convert.ToDecimal(fila[7]);
                     LockModBoxEntidad.Descrip_Corta = fila[8].ToString();
                     LockModBoxEntidad.Cmd_Apertura = fila[9].ToString();
                     LockModBoxEntidad.Id_Modulo = System.Convert.ToInt32(fila[10]);
@@ -164,8 +166,7 @@ namespace WelneVel
 
                             //Extraemos el bloque correspondiente
                             pResponseEst = pResponseEst.Remove(0, 8);
-                            pResponseEst = pResponseEst.Split(']')[0];
-                            pResponseEst += "]";
+                            pResponseEst = JToken.ReadFrom(new JsonTextReader(new StringReader(pResponseEst)) { DateParseHandling = DateParseHandling.None }).ToString();
 
                             var dataResponseAPI = new[]
                             {
@@ -202,9 +203,9 @@ namespace WelneVel
                                 }
 
                                 itemLockerModuloBox.Descripcion = datos.Descripcion;
-                                itemLockerModuloBox.Alto = System.Convert.ToDecimal(datos.Alto.Replace('.', ','));
-                                itemLockerModuloBox.Largo = System.Convert.ToDecimal(datos.Largo.Replace('.', ','));
-                                itemLockerModuloBox.Ancho = System.Convert.ToDecimal(datos.Ancho.Replace('.', ','));
+                                itemLockerModuloBox.Alto = System.Convert.ToDecimal(datos.Alto, System.Globalization.CultureInfo.InvariantCulture);
+                                itemLockerModuloBox.Largo = System.Convert.ToDecimal(datos.Largo, System.Globalization.CultureInfo.InvariantCulture);
+                                itemLockerModuloBox.Ancho = System.Convert.ToDecimal(datos.Ancho, System.Globalization.CultureInfo.InvariantCulture);
                                 itemLockerModuloBox.Descrip_Corta = datos.Descrip_Corta;
                                 itemLockerModuloBox.Cmd_Apertura = datos.Cmd_Estado;
 
@@ -242,6 +243,10 @@ namespace WelneVel
 
                 throw new Exception("Clase: CapaDatos_Lockers_Modulos. Metodo: TraerLockers_Modulos_Boxes_Actualizados_API. Excepción General. Detalle: " + gral.Message);
             }//Fin CATCH POST
+            finally
+            {
+                wClient.Dispose();
+            }
 
             return lstRetorno;
 
@@ -273,14 +278,14 @@ namespace WelneVel
             SqlCommand cmd = new SqlCommand(strScript, conn);
             cmd.Parameters.AddWithValue("@Bornera_Nro", pObjEntidad_Locker_Modulo_Box.Bornera_Nro);
             cmd.Parameters.AddWithValue("@Activo", System.Convert.ToInt32(pObjEntidad_Locker_Modulo_Box.Activo));
-            cmd.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker_Modulo_Box.Descripcion);
+            cmd.Parameters.AddWithValue("@Descripcion", pObjEntidad_Locker_Modulo_Box.Descripcion ?? "");
             cmd.Parameters.AddWithValue("@Alto", pObjEntidad_Locker_Modulo_Box.Alto);
             cmd.Parameters.AddWithValue("@Largo", pObjEntidad_Locker_Modulo_Box.Largo);
             cmd.Parameters.AddWithValue("@Ancho", pObjEntidad_Locker_Modulo_Box.Ancho);
-            cmd.Parameters.AddWithValue("@Descrip_Corta", pObjEntidad_Locker_Modulo_Box.Descrip_Corta);
-            cmd.Parameters.AddWithValue("@Cmd_Apertura", pObjEntidad_Locker_Modulo_Box.Cmd_Apertura);
+            cmd.Parameters.AddWithValue("@Descrip_Corta", pObjEntidad_Locker_Modulo_Box.Descrip_Corta ?? "");
+            cmd.Parameters.AddWithValue("@Cmd_Apertura", pObjEntidad_Locker_Modulo_Box.Cmd_Apertura ?? "");
             cmd.Parameters.AddWithValue("@Id_Modulo", pObjEntidad_Locker_Modulo_Box.Id_Modulo);
-            cmd.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker_Modulo_Box.Id_Producto);
+            cmd.Parameters.AddWithValue("@Id_Producto", pObjEntidad_Locker_Modulo_Box.Id_Producto ?? "");
             cmd.Parameters.AddWithValue("@Id_Box", pObjEntidad_Locker_Modulo_Box.Id_Box);
 
             try

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
@@ -6,6 +7,7 @@ using System.Data.SqlClient;
 using System.Net;
 
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace WelneVel
 {
@@ -266,8 +268,7 @@ namespace WelneVel
 
                             //Extraemos el bloque correspondiente
                             pResponseEst = pResponseEst.Remove(0, 8);
-                            pResponseEst = pResponseEst.Split(']')[0];
-                            pResponseEst += "]";
+                            pResponseEst = JToken.ReadFrom(new JsonTextReader(new StringReader(pResponseEst)) { DateParseHandling = DateParseHandling.None }).ToString();
 
                             var dataResponseAPI = new[]
                             {
@@ -353,6 +354,10 @@ namespace WelneVel
 
                 throw new Exception("Clase: CapaDatos_Ubicaciones. Metodo: TraePersonas_Actualizadas_API. Excepción General. Detalle: " + gral.Message);
             }//Fin CATCH POST
+            finally
+            {
+                wClient.Dispose();
+            }
 
             return lstRetorno;
 
@@ -387,11 +392,11 @@ namespace WelneVel
             cmd.Parameters.AddWithValue("@Activo", System.Convert.ToInt32(pObjEntidad_Personas.Activo));
             cmd.Parameters.AddWithValue("@Fecha_Alta", pObjEntidad_Personas.Fecha_Alta);
             cmd.Parameters.AddWithValue("@Fecha_Baja", pObjEntidad_Personas.Fecha_Baja);
-            cmd.Parameters.AddWithValue("@Apellido", pObjEntidad_Personas.Apellido);
-            cmd.Parameters.AddWithValue("@Nombre", pObjEntidad_Personas.Nombre);
-            cmd.Parameters.AddWithValue("@Email_Web", pObjEntidad_Personas.Email_Web);
-            cmd.Parameters.AddWithValue("@Clave_Web", pObjEntidad_Personas.Clave_Web);
-            cmd.Parameters.AddWithValue("@Observacion", pObjEntidad_Personas.Observacion);
+            cmd.Parameters.AddWithValue("@Apellido", pObjEntidad_Personas.Apellido ?? "");
+            cmd.Parameters.AddWithValue("@Nombre", pObjEntidad_Personas.Nombre ?? "");
+            cmd.Parameters.AddWithValue("@Email_Web", pObjEntidad_Personas.Email_Web ?? "");
+            cmd.Parameters.AddWithValue("@Clave_Web", pObjEntidad_Personas.Clave_Web ?? "");
+            cmd.Parameters.AddWithValue("@Observacion", pObjEntidad_Personas.Observacion ?? "");
             cmd.Parameters.AddWithValue("@Id_Unidad_Funcional", pObjEntidad_Personas.Id_Unidad_Funcional);
             cmd.Parameters.AddWithValue("@Id_Cliente", pObjEntidad_Personas.Id_Cliente);
             cmd.Parameters.AddWithValue("@Id_Persona", pObjEntidad_Personas.Id_Persona);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Data.SqlClient;
@@ -6,6 +7,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Net;
 
 namespace WelneVel
@@ -237,13 +239,11 @@ namespace WelneVel
                             vStrResult_Data = System.Text.Encoding.UTF8.GetString(vByteResponse);
                             vStrResult_Data = vStrResult_Data.Trim();
                             // The trimmed response must start with an 8-character prefix that is
-                            // followed at once by the record array. Everything up to the first ']'
-                            // is kept and the bracket is put back. A ']' inside any text value,
-                            // such as Observacion, therefore cuts the array short and the JSON no
-                            // longer parses.
+                            // followed at once by the record array. The array is read as JSON up
+                            // to its own closing ']', so a text value such as Observacion may
+                            // contain ']'.
                             vStrResult_Data = vStrResult_Data.Remove(0, 8);
-                            vStrResult_Data = vStrResult_Data.Split(']')[0];
-                            vStrResult_Data = vStrResult_Data + "]";
+                            vStrResult_Data = JToken.ReadFrom(new JsonTextReader(new StringReader(vStrResult_Data)) { DateParseHandling = DateParseHandling.None }).ToString();
 
                             //L.- Transformo STRING en ARRAY
                             var vJsonResult = new[] { new {
@@ -317,14 +317,18 @@ namespace WelneVel
             {
                 throw new Exception("Clase: CapaDatos_Ubicaciones. Metodo: TraerUbicaciones_Actualizadas_API. Excepción General. Detalle: " + ex.Message);
             }
+            finally
+            {
+                vWC.Dispose();
+            }
 
             return vListEntidadUbicaciones;
         }
 
         /// <summary>
         /// Matches on Id_Ubicacion, and the affected-row count is not checked, so an unknown Id
-        /// changes nothing and raises no error. String properties must be non-null, because
-        /// AddWithValue with a null value sends no value and the command fails.
+        /// changes nothing and raises no error. Null strings are sent as "", because AddWithValue
+        /// with a null value sends no value and the command would fail.
         /// </summary>
         public void Actualizar_Ubicacion(CapaEntidad_Ubicaciones pObjEntidad_Ubicacion)
         {
@@ -348,18 +352,18 @@ namespace WelneVel
             SqlConnection vConexion = new SqlConnection(Conexion.strConexion);
             SqlCommand vSQL_Command = new SqlCommand(vSQL, vConexion);
 
-            vSQL_Command.Parameters.AddWithValue("@Razon_Social", pObjEntidad_Ubicacion.Razon_Social);
+            vSQL_Command.Parameters.AddWithValue("@Razon_Social", pObjEntidad_Ubicacion.Razon_Social ?? "");
             // The bool is sent as 0 or 1.
             vSQL_Command.Parameters.AddWithValue("@Activo", Convert.ToInt32(pObjEntidad_Ubicacion.Activo));
             vSQL_Command.Parameters.AddWithValue("@Fecha_Alta", pObjEntidad_Ubicacion.Fecha_Alta);
             vSQL_Command.Parameters.AddWithValue("@Fecha_Baja", pObjEntidad_Ubicacion.Fecha_Baja);
-            vSQL_Command.Parameters.AddWithValue("@Direccion_Calle", pObjEntidad_Ubicacion.Direccion_Calle);
+            vSQL_Command.Parameters.AddWithValue("@Direccion_Calle", pObjEntidad_Ubicacion.Direccion_Calle ?? "");
             vSQL_Command.Parameters.AddWithValue("@Direccion_Nro", pObjEntidad_Ubicacion.Direccion_Nro);
-            vSQL_Command.Parameters.AddWithValue("@Direccion_CP", pObjEntidad_Ubicacion.Direccion_CP);
-            vSQL_Command.Parameters.AddWithValue("@Localidad_Descrip", pObjEntidad_Ubicacion.Localidad_Descrip);
-            vSQL_Command.Parameters.AddWithValue("@Provincia_Descrip", pObjEntidad_Ubicacion.Provincia_Descrip);
-            vSQL_Command.Parameters.AddWithValue("@Pais_Descrip", pObjEntidad_Ubicacion.Pais_Descrip);
-            vSQL_Command.Parameters.AddWithValue("@Observacion", pObjEntidad_Ubicacion.Observacion);
+            vSQL_Command.Parameters.AddWithValue("@Direccion_CP", pObjEntidad_Ubicacion.Direccion_CP ?? "");
+            vSQL_Command.Parameters.AddWithValue("@Localidad_Descrip", pObjEntidad_Ubicacion.Localidad_Descrip ?? "");
+            vSQL_Command.Parameters.AddWithValue("@Provincia_Descrip", pObjEntidad_Ubicacion.Provincia_Descrip ?? "");
+            vSQL_Command.Parameters.AddWithValue("@Pais_Descrip", pObjEntidad_Ubicacion.Pais_Descrip ?? "");
+            vSQL_Command.Parameters.AddWithValue("@Observacion", pObjEntidad_Ubicacion.Observacion ?? "");
             vSQL_Command.Parameters.AddWithValue("@Id_Cliente", pObjEntidad_Ubicacion.Id_Cliente);
             vSQL_Command.Parameters.AddWithValue("@Id_Ubicacion", pObjEntidad_Ubicacion.Id_Ubicacion);
 

@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using System.Net;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Collections.Specialized;
 
 namespace WelneVel
@@ -286,10 +288,9 @@ namespace WelneVel
                             // response.
                             wResponseStringFinal = wResponseStringFinal.Remove(0, 8);
 
-                            // Keeps text up to the first ']' and then restores it. A ']' inside
-                            // any string value would therefore end the array early.
-                            wResponseStringFinal = wResponseStringFinal.Split(']')[0];
-                            wResponseStringFinal = wResponseStringFinal + "]";
+                            // Keeps the array as JSON up to its own closing ']', so a string
+                            // value may contain ']'.
+                            wResponseStringFinal = JToken.ReadFrom(new JsonTextReader(new StringReader(wResponseStringFinal)) { DateParseHandling = DateParseHandling.None }).ToString();
 
                             // Template for each item. Nro fills Direccion_Nro, and
                             // Id_Cliente_Ubicacion is only used to find the location. The numbers
@@ -364,6 +365,10 @@ namespace WelneVel
             {
                 throw new Exception("Clase: CapaDatos_Ubicaciones. Metodo: TraerUnidad_Funcional_Actualizadas_API. Excepción General. Detalle: " + eGral.Message);
             }
+            finally
+            {
+                client.Dispose();
+            }
 
             return wListEntidad_Unidad_Funcional;
 
@@ -406,17 +411,17 @@ namespace WelneVel
             command.Parameters.AddWithValue("@Fecha_Alta", pObjEntidad_Unidad_Funcional.Fecha_Alta);
             command.Parameters.AddWithValue("@Fecha_Baja", pObjEntidad_Unidad_Funcional.Fecha_Baja);
 
-            // Strings must be non-null here: a parameter with a null value is not sent, and the
-            // command fails.
-            command.Parameters.AddWithValue("@Razon_Social", pObjEntidad_Unidad_Funcional.Razon_Social);
-            command.Parameters.AddWithValue("@Email_Web", pObjEntidad_Unidad_Funcional.Email_Web);
-            command.Parameters.AddWithValue("@Clave_Web", pObjEntidad_Unidad_Funcional.Clave_Web);
+            // Null strings are sent as "": a parameter with a null value is not sent, and the
+            // command would fail.
+            command.Parameters.AddWithValue("@Razon_Social", pObjEntidad_Unidad_Funcional.Razon_Social ?? "");
+            command.Parameters.AddWithValue("@Email_Web", pObjEntidad_Unidad_Funcional.Email_Web ?? "");
+            command.Parameters.AddWithValue("@Clave_Web", pObjEntidad_Unidad_Funcional.Clave_Web ?? "");
 
-            command.Parameters.AddWithValue("@Direccion_Calle", pObjEntidad_Unidad_Funcional.Direccion_Calle);
+            command.Parameters.AddWithValue("@Direccion_Calle", pObjEntidad_Unidad_Funcional.Direccion_Calle ?? "");
             command.Parameters.AddWithValue("@Direccion_Nro", pObjEntidad_Unidad_Funcional.Direccion_Nro);
-            command.Parameters.AddWithValue("@Direccion_CP", pObjEntidad_Unidad_Funcional.Direccion_CP);
+            command.Parameters.AddWithValue("@Direccion_CP", pObjEntidad_Unidad_Funcional.Direccion_CP ?? "");
 
-            command.Parameters.AddWithValue("@Observacion", pObjEntidad_Unidad_Funcional.Observacion);
+            command.Parameters.AddWithValue("@Observacion", pObjEntidad_Unidad_Funcional.Observacion ?? "");
 
             command.Parameters.AddWithValue("@Id_Ubicacion", pObjEntidad_Unidad_Funcional.Id_Ubicacion);
             command.Parameters.AddWithValue("@Id_Cliente", pObjEntidad_Unidad_Funcional.Id_Cliente);

@@ -51,6 +51,7 @@ namespace WelneVel
             fecha_Baja = DateTime.ParseExact("1900-01-01 01:01:01,531", "yyyy-MM-dd HH:mm:ss,fff", System.Globalization.CultureInfo.InvariantCulture);
             direccion_Calle = "";
             direccion_Nro = 0;
+            direccion_CP = "";
             localidad_Descrip = "";
             provincia_Descrip = "";
             pais_Descrip = "";

@@ -2,7 +2,8 @@
 // projects when not building on Windows, holds only the members their code calls, and hands every
 // statement to MariaDB through MySqlConnector, rewriting the T-SQL forms that code uses:
 // ISNULL, CONVERT(VARCHAR(n), x, 120), CONVERT(VARCHAR(n), x) and SELECT TOP n. As in T-SQL,
-// ISNULL(date, 'yyyymmdd') stays a date. MariaDB errors come back as SqlException.
+// ISNULL(date, 'yyyymmdd') stays a date. MariaDB errors come back as SqlException. As with
+// SqlClient, a parameter whose value is null is not supplied, and the statement fails.
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -13,6 +14,10 @@ namespace System.Data.SqlClient
     internal class SqlException : Exception
     {
         public SqlException(MySqlException inner) : base(inner.Message, inner)
+        {
+        }
+
+        public SqlException(string message) : base(message)
         {
         }
     }
@@ -56,6 +61,7 @@ namespace System.Data.SqlClient
 
         public int ExecuteNonQuery()
         {
+            TSql.CheckSupplied(Inner.Parameters);
             return TSql.Run(Inner.ExecuteNonQuery);
         }
     }
@@ -92,6 +98,7 @@ namespace System.Data.SqlClient
         public int Fill(DataTable dataTable)
         {
             // Like SqlDataAdapter, MySqlDataAdapter opens and closes the connection itself.
+            TSql.CheckSupplied(SelectCommand.Inner.Parameters);
             return TSql.Run(() => new MySqlDataAdapter(SelectCommand.Inner).Fill(dataTable));
         }
     }
@@ -113,6 +120,17 @@ namespace System.Data.SqlClient
             catch (MySqlException ex)
             {
                 throw new SqlException(ex);
+            }
+        }
+
+        internal static void CheckSupplied(MySqlParameterCollection parameters)
+        {
+            foreach (MySqlParameter parameter in parameters)
+            {
+                if (parameter.Value == null)
+                {
+                    throw new SqlException("The parameterized query expects the parameter '" + parameter.ParameterName + "', which was not supplied.");
+                }
             }
         }
 
