@@ -50,7 +50,7 @@ namespace CapaDatos_Lockers
             {
                 // The adapter opens and closes the connection itself during Fill.
                 SqlDataAdapter lSQL_DA = new SqlDataAdapter(strSQL, CapaDatos_Lockers.Conexion.strConexion);
-                lSQL_DA.SelectCommand.Parameters.AddWithValue("@PC_Nombre", System.Environment.MachineName.ToString());
+                lSQL_DA.SelectCommand.Parameters.AddWithValue("@PC_Nombre", System.Environment.MachineName);
                 lSQL_DA.Fill(lDT);
 
                 foreach (DataRow row in lDT.Rows)
@@ -122,7 +122,7 @@ namespace CapaDatos_Lockers
         {
             List<CapaEntidad_Lockers.Lockers_Modulos> Lista = new List<CapaEntidad_Lockers.Lockers_Modulos>();
 
-            Lockers_Modulos_Boxes ObjLockers_Lockers_Boxes = new Lockers_Modulos_Boxes();
+            Lockers_Modulos_Boxes ObjLockers_Modulos_Boxes = new Lockers_Modulos_Boxes();
             List<CapaEntidad_Lockers.Lockers_Modulos_Boxes> Lista_Boxes = new List<CapaEntidad_Lockers.Lockers_Modulos_Boxes>();
 
             DataTable lDT = new DataTable();
@@ -167,7 +167,7 @@ namespace CapaDatos_Lockers
                     lLockers_Modulos.Cmd_Estado_Arr = ConvertirCmdAArrayByte(lLockers_Modulos.Cmd_Estado);
                     lLockers_Modulos.Id_Locker = Convert.ToInt32(row[6]);
 
-                    Lista_Boxes = ObjLockers_Lockers_Boxes.Traer(lLockers_Modulos.Id_Modulo);
+                    Lista_Boxes = ObjLockers_Modulos_Boxes.Traer(lLockers_Modulos.Id_Modulo);
                     lLockers_Modulos.Boxes = Lista_Boxes;
 
                     Lista.Add(lLockers_Modulos);

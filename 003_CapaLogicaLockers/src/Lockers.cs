@@ -19,17 +19,17 @@ namespace CapaLogica_Lockers
         /// </summary>
         public List<CapaEntidad_Lockers.Lockers> Traer()
         {
-            List<CapaEntidad_Lockers.Lockers> x = new List<CapaEntidad_Lockers.Lockers>();
+            List<CapaEntidad_Lockers.Lockers> Lista = new List<CapaEntidad_Lockers.Lockers>();
             try
             {
-                x = ObjDatos_Lockers.Traer();
+                Lista = ObjDatos_Lockers.Traer();
             }
             catch (Exception ex)
             {
                 throw new Exception(ex.Message);
                 
             }
-            return x;
+            return Lista;
         }
     }
 }

@@ -446,8 +446,6 @@ namespace CapaLogica_Lockers
         /// </summary>
         public void EnviarComando(SerialPort pPuertoSerial, byte[] pComando)
         {
-            string[] portNames = SerialPort.GetPortNames();
-
             try
             {
                 if (!pPuertoSerial.IsOpen)

@@ -76,7 +76,6 @@ namespace CapaLogica_Lockers
         public string ConvertirCadenaHexaACadenaAscii (string pCadenaHexa)
         {
             pCadenaHexa = pCadenaHexa.Replace(" ", "");
-            string stResult;
             StringBuilder stOutput = new StringBuilder();
             for (int i = 0; i < pCadenaHexa.Length; i += 2)
             {
@@ -84,8 +83,7 @@ namespace CapaLogica_Lockers
                 stOutput.Append(Convert.ToChar(Convert.ToUInt32(extract, 16)));
 
             }
-            stResult = stOutput.ToString();
-            return stResult;
+            return stOutput.ToString();
         }
 
         /// <summary>
