@@ -124,8 +124,8 @@ namespace JaltaVex
             }
 
 
-            string NroBoxBoy = Config.AppSettings.Settings["BoxDesconectados"].Value;
-            BoxDesconectados = NroBoxBoy.Split(',');
+            string NroBoxDesconectados = Config.AppSettings.Settings["BoxDesconectados"].Value;
+            BoxDesconectados = NroBoxDesconectados.Split(',');
 
         }
         
@@ -139,9 +139,9 @@ namespace JaltaVex
 
         private void datosRecibidosUDP(IAsyncResult ar)
         {
-            UdpClient recibidoUdpCoreas = (UdpClient)ar.AsyncState;
+            UdpClient clienteUDPRecibido = (UdpClient)ar.AsyncState;
             IPEndPoint remoteEp = new IPEndPoint(IPAddress.Parse(direccionIP), 0);
-            byte[] receivedBytes = recibidoUdpCoreas.EndReceive(ar, ref remoteEp);
+            byte[] receivedBytes = clienteUDPRecibido.EndReceive(ar, ref remoteEp);
 
             try
             {
@@ -157,9 +157,9 @@ namespace JaltaVex
 
                 if (msjRecibido.StartsWith("BOX"))
                 {
-                    int nroLocker;
-                    nroLocker = Convert.ToInt32(msjRecibido.Substring(3, 3));
-                    ObjLogica_Comandos_Locker.AbrirBox(PuertoSerial, nroLocker);
+                    int nroBox;
+                    nroBox = Convert.ToInt32(msjRecibido.Substring(3, 3));
+                    ObjLogica_Comandos_Locker.AbrirBox(PuertoSerial, nroBox);
                 }
 
                 if (msjRecibido == "ESTADO")
@@ -175,7 +175,7 @@ namespace JaltaVex
             }
             finally
             {
-                recibidoUdpCoreas.BeginReceive(new AsyncCallback(datosRecibidosUDP), ar.AsyncState);
+                clienteUDPRecibido.BeginReceive(new AsyncCallback(datosRecibidosUDP), ar.AsyncState);
             }
         }
 
@@ -350,8 +350,7 @@ namespace JaltaVex
         }
         private void enviarEstadoApertura_UDP()
         {
-            string aux = parsearEstadoAperturaBoxes_a_Json();
-            bufferAEnviar = System.Text.Encoding.ASCII.GetBytes(aux);
+            bufferAEnviar = System.Text.Encoding.ASCII.GetBytes(parsearEstadoAperturaBoxes_a_Json());
             socket_envio.SendTo(bufferAEnviar, endPoint_A_Enviar);
         }
 
@@ -1234,7 +1233,7 @@ namespace JaltaVex
         private static void delegado_Timer_Serial_Recepcion(Object source, ElapsedEventArgs e)
         {
 
-            byte[] cmdAperturaBox = new byte[] { 0x10, 0x02, 0x51, 0x53, 0x02, 0x00, 0x01, 0x18, 0x19, 0x10, 0x03 };
+            byte[] cmdEstadoApertura = new Logica_Comandos_Locker().Mod01_estado_Apertura;
 
             try
             {
@@ -1242,7 +1241,7 @@ namespace JaltaVex
                 {
                     PuertoSerial.Open();
                 }
-                PuertoSerial.Write(cmdAperturaBox, 0, cmdAperturaBox.Length);
+                PuertoSerial.Write(cmdEstadoApertura, 0, cmdEstadoApertura.Length);
             }
             catch (Exception ex)
             {
