@@ -109,7 +109,7 @@ namespace WelneVel
             // En este metodo se traen los LOCKERS de un determinado PC de Locker
             // Se envia un objeto json a la API y trae info en formato json
 
-            List<CapaEntidad_Lockers> xLista_Ite_C = new List<CapaEntidad_Lockers>();
+            List<CapaEntidad_Lockers> xLista_Lockers = new List<CapaEntidad_Lockers>();
 
             // API a la que le hago POST
             string xApi_URL = pObjConfigApp.Api_URL;
@@ -242,7 +242,7 @@ namespace WelneVel
                                 objLocker.Id_Locker = oE_Locker.Id_Locker;
 
                                 // Agrego a la LISTA
-                                xLista_Ite_C.Add(objLocker);
+                                xLista_Lockers.Add(objLocker);
                             }
                         }
                     }
@@ -263,7 +263,7 @@ namespace WelneVel
             }
 
             // Devuelvo la lista
-            return xLista_Ite_C;
+            return xLista_Lockers;
         }
         //----------------------------------------------------------------------------------//
         public void Actualizar_Locker(CapaEntidad_Lockers pObjEntidad_Locker)

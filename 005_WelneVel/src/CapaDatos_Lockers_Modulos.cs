@@ -22,7 +22,7 @@ namespace WelneVel
         {
             // Returns a newly built entity that is filled only when a row matches. With no match
             // it keeps its defaults, and with several matches the last row read wins.
-            CapaEntidad_Lockers_Modulos oL_Locker = new CapaEntidad_Lockers_Modulos();
+            CapaEntidad_Lockers_Modulos oL_Locker_Modulo = new CapaEntidad_Lockers_Modulos();
             DataTable dt = new DataTable();
 
             // The column order must match the dr[0]..dr[8] indexes used when reading.
@@ -49,23 +49,23 @@ namespace WelneVel
                 da.Fill(dt);
                 foreach (DataRow dr in dt.Rows)
                 {
-                    oL_Locker.Id_Modulo = Convert.ToInt32(dr[0]);
-                    oL_Locker.Nro_Modulo = Convert.ToInt32(dr[1]);
+                    oL_Locker_Modulo.Id_Modulo = Convert.ToInt32(dr[0]);
+                    oL_Locker_Modulo.Nro_Modulo = Convert.ToInt32(dr[1]);
                     // Any value other than 1, including the 0 fallback, reads as inactive.
                     if (Convert.ToInt32(dr[2]) == 1)
                     {
-                        oL_Locker.Activo = true;
+                        oL_Locker_Modulo.Activo = true;
                     }
                     else
                     {
-                        oL_Locker.Activo = false;
+                        oL_Locker_Modulo.Activo = false;
                     }
-                    oL_Locker.Descripcion = dr[3].ToString();
-                    oL_Locker.Observacion = dr[4].ToString();
-                    oL_Locker.Descrip_Corta = dr[5].ToString();
-                    oL_Locker.Cmd_Estado = dr[6].ToString();
-                    oL_Locker.Id_Locker = Convert.ToInt32(dr[7]);
-                    oL_Locker.Id_Producto = dr[8].ToString();
+                    oL_Locker_Modulo.Descripcion = dr[3].ToString();
+                    oL_Locker_Modulo.Observacion = dr[4].ToString();
+                    oL_Locker_Modulo.Descrip_Corta = dr[5].ToString();
+                    oL_Locker_Modulo.Cmd_Estado = dr[6].ToString();
+                    oL_Locker_Modulo.Id_Locker = Convert.ToInt32(dr[7]);
+                    oL_Locker_Modulo.Id_Producto = dr[8].ToString();
                 }
             }
             catch (SqlException ex)
@@ -79,7 +79,7 @@ namespace WelneVel
                 throw new Exception("Clase: CapaDatos_Lockers_Modulos. Metodo: TraerLocker_ModuloXId_Producto. Excepcion GRAL. Descripcion: " + ex.Message);
             }
 
-            return oL_Locker;
+            return oL_Locker_Modulo;
         }
         //----------------------------------------------------------------------------------//
         public List<CapaEntidad_Lockers_Modulos> TraerLockers_Modulos_Actualizados_API(CapaEntidad_ConfiguracionesApp pObjConfigApp)
@@ -87,7 +87,7 @@ namespace WelneVel
             // En este metodo se traen los MODULOS de un determinado PC de Locker
             // Se envia un objeto json a la API y trae info en formato json
 
-            List<CapaEntidad_Lockers_Modulos> xLista_Ite_C = new List<CapaEntidad_Lockers_Modulos>();
+            List<CapaEntidad_Lockers_Modulos> xLista_Lockers_Modulos = new List<CapaEntidad_Lockers_Modulos>();
 
             // API a la que le hago POST
             string xApi_URL = pObjConfigApp.Api_URL;
@@ -201,7 +201,7 @@ namespace WelneVel
                                 objLocker_Modulo.Id_Modulo = oE_LM.Id_Modulo;
 
                                 // Agrego a la LISTA
-                                xLista_Ite_C.Add(objLocker_Modulo);
+                                xLista_Lockers_Modulos.Add(objLocker_Modulo);
                             }
                         }
                     }
@@ -222,7 +222,7 @@ namespace WelneVel
             }
 
             // Devuelvo la lista
-            return xLista_Ite_C;
+            return xLista_Lockers_Modulos;
         }
         //----------------------------------------------------------------------------------//
         public void Actualizar_Locker_Modulo(CapaEntidad_Lockers_Modulos pObjEntidad_Locker_Modulo)

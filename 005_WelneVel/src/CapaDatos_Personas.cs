@@ -221,12 +221,12 @@ namespace WelneVel
             }
 
             // Traemos la última Actualización
-            CapaDatos_Actualizaciones unidadFuncionalActualizacionesMAN = new CapaDatos_Actualizaciones();
-            CapaEntidad_Actualizaciones unidadFuncionalActualizacionesEnt = new CapaEntidad_Actualizaciones();
-            unidadFuncionalActualizacionesEnt = unidadFuncionalActualizacionesMAN.TraerUltimaActualizacion_x_Tabla("Personas");
+            CapaDatos_Actualizaciones personasActualizacionesMAN = new CapaDatos_Actualizaciones();
+            CapaEntidad_Actualizaciones personasActualizacionesEnt = new CapaEntidad_Actualizaciones();
+            personasActualizacionesEnt = personasActualizacionesMAN.TraerUltimaActualizacion_x_Tabla("Personas");
 
             // Obtenemos la Fecha/Hora de la útlima actualización
-            string pFecha_Modif_Desde = unidadFuncionalActualizacionesEnt.Fecha_Procesamiento.ToString("yyyy-MM-ddTHH:mm:ss");
+            string pFecha_Modif_Desde = personasActualizacionesEnt.Fecha_Procesamiento.ToString("yyyy-MM-ddTHH:mm:ss");
 
             // Obtenemos los Personas Actualizadas desde la API
             // ------------------------------------------------

@@ -199,7 +199,7 @@ namespace WelneVel
             string vStrResponse = "";
             string vStrResult_Data = "";
 
-            //I.- Preparo el Envio.-
+            //Preparo el Envio.-
             vNamepost["token"] = vStr_API_Token;
             vNamepost["smb_ubicaciones"] = "1";
             // The locker name and date are pasted into the JSON text without escaping, so they
@@ -213,7 +213,7 @@ namespace WelneVel
                 // by the outer catch.
                 vByteResponse = vWC.UploadValues(vStr_Api_URL, "POST", vNamepost);
 
-                //J.- Devuelve en string la respuesta JSON
+                //Devuelve en string la respuesta JSON
                 vStrResponse = System.Text.Encoding.UTF8.GetString(vByteResponse);
                 vStrResponse = vStrResponse.Trim();
                 // Wrapping the body in [ ] turns the single top-level object into a one-element
@@ -221,7 +221,7 @@ namespace WelneVel
                 // record data is read separately below.
                 vStrResponse = "[" + vStrResponse + "]";
 
-                //K.- Transformo STRING en OBJECT
+                //Transformo STRING en OBJECT
                 var vObjResult = new[] { new { status = 0, message = "" } };
                 // A response without "status" binds 0, which takes the else branch and throws.
                 vObjResult = JsonConvert.DeserializeAnonymousType(vStrResponse, vObjResult);
@@ -245,7 +245,7 @@ namespace WelneVel
                             vStrResult_Data = vStrResult_Data.Remove(0, 8);
                             vStrResult_Data = JToken.ReadFrom(new JsonTextReader(new StringReader(vStrResult_Data)) { DateParseHandling = DateParseHandling.None }).ToString();
 
-                            //L.- Transformo STRING en ARRAY
+                            //Transformo STRING en ARRAY
                             var vJsonResult = new[] { new {
                                                             // These property names must match the API's JSON
                                                             // keys. The key Nro feeds Direccion_Nro.
@@ -266,7 +266,7 @@ namespace WelneVel
 
                             foreach (var robj in vJsonResult)
                             {
-                                //M.- Me armo el Objeto Entidad y recupero el Id_Ubicacion desde la Base de Datos.-
+                                //Me armo el Objeto Entidad y recupero el Id_Ubicacion desde la Base de Datos.-
                                 CapaEntidad_Ubicaciones vObjEntidadUbicacion = new CapaEntidad_Ubicaciones();
                                 vObjEntidadUbicacion.Razon_Social = robj.Razon_Social;
                                 if (robj.Activo == 1)
@@ -302,7 +302,7 @@ namespace WelneVel
                                 vObjEntidad_Ubicacion_Aux = this.TraerUbicacionesXId_Cliente(vObjEntidadUbicacion.Id_Cliente);
                                 vObjEntidadUbicacion.Id_Ubicacion = vObjEntidad_Ubicacion_Aux.Id_Ubicacion;
 
-                                //N.- Agregar a la Lista
+                                //Agregar a la Lista
                                 vListEntidadUbicaciones.Add(vObjEntidadUbicacion);
                             }
                         }

@@ -335,10 +335,10 @@ namespace WelneVel
                                 wEntidad_Unidad_Funcional.Clave_Web = wResultItem2.Clave_Web;
 
                                 CapaEntidad_Ubicaciones pObjEntidad_Ubicaciones = new CapaEntidad_Ubicaciones();
-                                CapaDatos_Ubicaciones objCapaDatosPais = new CapaDatos_Ubicaciones();
+                                CapaDatos_Ubicaciones objCapaDatosUbicaciones = new CapaDatos_Ubicaciones();
                                 // The location comes from a local lookup by client, and
                                 // Id_Ubicacion is taken from that result rather than from the API.
-                                pObjEntidad_Ubicaciones = objCapaDatosPais.TraerUbicacionesXId_Cliente(wResultItem2.Id_Cliente_Ubicacion);
+                                pObjEntidad_Ubicaciones = objCapaDatosUbicaciones.TraerUbicacionesXId_Cliente(wResultItem2.Id_Cliente_Ubicacion);
                                 wEntidad_Unidad_Funcional.Ubicacion = pObjEntidad_Ubicaciones;
                                 wEntidad_Unidad_Funcional.Id_Ubicacion = pObjEntidad_Ubicaciones.Id_Ubicacion;
 

@@ -207,16 +207,16 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Ubicaciones", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Ubicaciones asd in LstObjEntidad_Ubicaciones)
+                    foreach (CapaEntidad_Ubicaciones ObjEntidad_Ubicacion in LstObjEntidad_Ubicaciones)
                     {
-                        if (asd.Id_Ubicacion == 0)
+                        if (ObjEntidad_Ubicacion.Id_Ubicacion == 0)
                         {
                             // Rows are saved one at a time; if one throws, the rows before it stay
                             // saved and the rest of the list is skipped.
-                            CapaDatos_Ubicaciones.Agregar_Ubicacion(asd);
+                            CapaDatos_Ubicaciones.Agregar_Ubicacion(ObjEntidad_Ubicacion);
                         } else
                         {
-                            CapaDatos_Ubicaciones.Actualizar_Ubicacion(asd);
+                            CapaDatos_Ubicaciones.Actualizar_Ubicacion(ObjEntidad_Ubicacion);
                         }
                     }
                 }
@@ -251,15 +251,15 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Unidad_Funcional", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Unidad_Funcional asd in LstObjEntidad_Unidades_Funcionales)
+                    foreach (CapaEntidad_Unidad_Funcional ObjEntidad_Unidad_Funcional in LstObjEntidad_Unidades_Funcionales)
                     {
-                        if (asd.Id_Unidad_Funcional == 0)
+                        if (ObjEntidad_Unidad_Funcional.Id_Unidad_Funcional == 0)
                         {
-                            CapaDatos_Unidad_Funcional.Agregar_Unidad_Funcional(asd);
+                            CapaDatos_Unidad_Funcional.Agregar_Unidad_Funcional(ObjEntidad_Unidad_Funcional);
                         }
                         else
                         {
-                            CapaDatos_Unidad_Funcional.Actualizar_Unidad_Funcional(asd);
+                            CapaDatos_Unidad_Funcional.Actualizar_Unidad_Funcional(ObjEntidad_Unidad_Funcional);
                         }
                     }
                 }
@@ -293,15 +293,15 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Personas", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Personas asd in LstObjEntidad_Personas)
+                    foreach (CapaEntidad_Personas ObjEntidad_Persona in LstObjEntidad_Personas)
                     {
-                        if (asd.Id_Persona == 0)
+                        if (ObjEntidad_Persona.Id_Persona == 0)
                         {
-                            CapaDatos_Personas.Agregar_Persona(asd);
+                            CapaDatos_Personas.Agregar_Persona(ObjEntidad_Persona);
                         }
                         else
                         {
-                            CapaDatos_Personas.Actualizar_Persona(asd);
+                            CapaDatos_Personas.Actualizar_Persona(ObjEntidad_Persona);
                         }
                     }
                 }
@@ -335,15 +335,15 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Lockers", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Lockers asd in LstObjEntidad_Lockers)
+                    foreach (CapaEntidad_Lockers ObjEntidad_Locker in LstObjEntidad_Lockers)
                     {
-                        if (asd.Id_Locker == 0)
+                        if (ObjEntidad_Locker.Id_Locker == 0)
                         {
-                            CapaDatos_Lockers.Agregar_Locker(asd);
+                            CapaDatos_Lockers.Agregar_Locker(ObjEntidad_Locker);
                         }
                         else
                         {
-                            CapaDatos_Lockers.Actualizar_Locker(asd);
+                            CapaDatos_Lockers.Actualizar_Locker(ObjEntidad_Locker);
                         }
                     }
                 }
@@ -377,15 +377,15 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Lockers_Modulos", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Lockers_Modulos asd in LstObjEntidad_Lockers_Modulos)
+                    foreach (CapaEntidad_Lockers_Modulos ObjEntidad_Locker_Modulo in LstObjEntidad_Lockers_Modulos)
                     {
-                        if (asd.Id_Modulo == 0)
+                        if (ObjEntidad_Locker_Modulo.Id_Modulo == 0)
                         {
-                            CapaDatos_Lockers_Modulos.Agregar_Locker_Modulo(asd);
+                            CapaDatos_Lockers_Modulos.Agregar_Locker_Modulo(ObjEntidad_Locker_Modulo);
                         }
                         else
                         {
-                            CapaDatos_Lockers_Modulos.Actualizar_Locker_Modulo(asd);
+                            CapaDatos_Lockers_Modulos.Actualizar_Locker_Modulo(ObjEntidad_Locker_Modulo);
                         }
                     }
                 }
@@ -419,15 +419,15 @@ namespace WelneVel
                     this.CapaDatos_Actualizaciones.Agregar("Lockers_Modulos_Boxes", "S", "");
 
                     // Actualizaciones
-                    foreach (CapaEntidad_Lockers_Modulos_Boxes asd in LstObjEntidad_Lockers_Modulos_Boxes)
+                    foreach (CapaEntidad_Lockers_Modulos_Boxes ObjEntidad_Locker_Modulo_Box in LstObjEntidad_Lockers_Modulos_Boxes)
                     {
-                        if (asd.Id_Box == 0)
+                        if (ObjEntidad_Locker_Modulo_Box.Id_Box == 0)
                         {
-                            CapaDatos_Lockers_Modulos_Boxes.Agregar_Locker_Modulo_Box(asd);
+                            CapaDatos_Lockers_Modulos_Boxes.Agregar_Locker_Modulo_Box(ObjEntidad_Locker_Modulo_Box);
                         }
                         else
                         {
-                            CapaDatos_Lockers_Modulos_Boxes.Actualizar_Locker_Modulo_Box(asd);
+                            CapaDatos_Lockers_Modulos_Boxes.Actualizar_Locker_Modulo_Box(ObjEntidad_Locker_Modulo_Box);
                         }
                     }
                 }
@@ -457,9 +457,9 @@ namespace WelneVel
             {
                 LstObjEntidad_Entregas = CapaDatos_Entregas.TraerPendientesEmail();
 
-                foreach (CapaEntidad_Entregas asd in LstObjEntidad_Entregas)
+                foreach (CapaEntidad_Entregas ObjEntidad_Entrega in LstObjEntidad_Entregas)
                 {
-                    CapaDatos_Entregas.InformarEntregaPendienteEmail(asd, this.ObjEntidad_ConfigApp);
+                    CapaDatos_Entregas.InformarEntregaPendienteEmail(ObjEntidad_Entrega, this.ObjEntidad_ConfigApp);
                 }
             }
             catch (Exception ex)
@@ -486,9 +486,9 @@ namespace WelneVel
             {
                 LstObjEntidad_Entregas = CapaDatos_Entregas.TraerRetiradas_PendientesInforme();
 
-                foreach (CapaEntidad_Entregas asd in LstObjEntidad_Entregas)
+                foreach (CapaEntidad_Entregas ObjEntidad_Entrega in LstObjEntidad_Entregas)
                 {
-                    CapaDatos_Entregas.InformarEntregaRetirada(asd, this.ObjEntidad_ConfigApp);
+                    CapaDatos_Entregas.InformarEntregaRetirada(ObjEntidad_Entrega, this.ObjEntidad_ConfigApp);
                 }
             }
             catch (Exception ex)
