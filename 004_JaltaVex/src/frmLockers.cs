@@ -41,7 +41,7 @@ namespace JaltaVex
         UdpClient clienteUDP;
         static string msjRecibido;
 
-        Logica_Comandos_Locker ObjLogica_Comandos_Locker = new Logica_Comandos_Locker();
+        static Logica_Comandos_Locker ObjLogica_Comandos_Locker = new Logica_Comandos_Locker();
         Configuration Config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
         Logica_Hexadecimal ObjLogicaHexa = new Logica_Hexadecimal();
 
@@ -1233,7 +1233,7 @@ namespace JaltaVex
         private static void delegado_Timer_Serial_Recepcion(Object source, ElapsedEventArgs e)
         {
 
-            byte[] cmdEstadoApertura = new Logica_Comandos_Locker().Mod01_estado_Apertura;
+            byte[] cmdEstadoApertura = ObjLogica_Comandos_Locker.Mod01_estado_Apertura;
 
             try
             {
